@@ -1,0 +1,5 @@
+namespace RalteVex.FAS.SatelliteAgents.Database;
+
+public class AuthorizedAgent : AuthorizedAgent<RalteVex.Models.Hardware.Device>
+{
+}

@@ -1,0 +1,28 @@
+using System;
+using RalteVex.Interfaces.Repository;
+using RalteVex.Models.Hardware;
+using RalteVex.UserManager.Interfaces;
+
+namespace RalteVex.FAS.SatelliteAgents.Services.Devices;
+
+public class DeviceDeleteService : IDeviceDeleteService
+    {
+        private readonly IWriteOnlyRepository<Device> _writeOnlyRepository;
+        private readonly IAspCurrentUserService _aspCurrentUserService;
+
+        public DeviceDeleteService(IWriteOnlyRepository<Device> writeOnlyRepository,
+            IAspCurrentUserService aspCurrentUserService)
+        {
+            _writeOnlyRepository = writeOnlyRepository;
+            _aspCurrentUserService = aspCurrentUserService;
+        }
+
+        public void Delete(Guid guid)
+        {
+            var d = _writeOnlyRepository.DeleteData(x => x.Guid == guid);
+            if (d == 0)
+            {
+                throw new System.Exception("Record not exists");
+            }
+        }
+    }
