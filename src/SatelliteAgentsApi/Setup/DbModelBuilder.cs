@@ -12,6 +12,7 @@ namespace RalteVex.FAS.SatelliteAgents.Setup
 			modelBuilder.Entity<AgentConfig>().HasKey(x => x.Guid);
 			modelBuilder.Entity<AwaitingAgent>().HasKey(x => x.Guid);
 			modelBuilder.Entity<AwaitingAgent>().HasIndex(x => x.Mac).IsUnique();
+			modelBuilder.Entity<AuthorizedAgent>().HasKey(x => x.Guid);
 			modelBuilder.Entity<DeviceConfigBase>().HasKey(x => x.Guid);
 
 			modelBuilder.Entity<DeviceConfigBase>(entity =>
