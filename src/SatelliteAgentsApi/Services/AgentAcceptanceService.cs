@@ -70,6 +70,7 @@ namespace RalteVex.FAS.SatelliteAgents.Services
 			return new AcceptResultVm()
 			{
 				AcceptedAgentGuid = authorizedAgent.Guid,
+				SecretKey = authorizedAgent.SecretKey,
 				Message = $"Authorized by : {currentUser.DisplayName}"
 			};
 		}

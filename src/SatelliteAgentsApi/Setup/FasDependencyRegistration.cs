@@ -19,6 +19,10 @@ namespace RalteVex.FAS.SatelliteAgents.Setup
 			services.AddScoped<IDeviceDeleteService, DeviceDeleteService>();
 			services.AddScoped<IDeviceAddingService, DeviceAddingService>();
 			services.AddScoped<IDeviceTypesService, DeviceTypesService>();
+			services.AddScoped<IDeviceService, DeviceService>();
+			services.AddScoped<IDeviceUpdatingService, DeviceUpdatingService>();
+			services.AddScoped<IAssignConfigForAgentService, AssignConfigForAgentService>();
+			services.AddScoped<ILatestConfigForAgentService, LatestConfigForAgentService>();
 
 
 			if (!services.Any(descriptor => descriptor.ServiceType == typeof(IHelloService<>)))

@@ -22,8 +22,8 @@ public class AuthorizedAgentVm
         Company = new CompanyVm(x.Company);
         Building = x.Building == null ? null : new BuildingSatelliteVm(x.Building);
         DeviceTypeId = x.DeviceTypeId;
-        DeviceType = x.DeviceType.TypeName;
-        IpAddress = x.IpAddress.Ip;
+        DeviceType = x.DeviceType?.TypeName;
+        IpAddress = x.IpAddress?.Ip;
         IpAddressId = x.IpAddressId;
         Online = x.Online;
     }
@@ -42,8 +42,8 @@ public class AuthorizedAgentVm
         Company = new CompanyVm(x.Company);
         Building = x.Building == null ? null : new BuildingSatelliteVm(x.Building);
         DeviceTypeId = x.DeviceTypeId;
-        DeviceType = x.DeviceType.TypeName;
-        IpAddress = x.IpAddress.Ip;
+        DeviceType = x.DeviceType?.TypeName;
+        IpAddress = x.IpAddress?.Ip;
         IpAddressId = x.IpAddressId;
         Online = x.Online;
     }
