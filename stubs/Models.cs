@@ -98,6 +98,10 @@ namespace RalteVex.Models.Interfaces
 {
     public class GpsLocationVm
     {
+        public GpsLocationVm()
+        {
+        }
+
         public GpsLocationVm(GpsLocation x)
         {
             Latitude = x?.Latitude ?? 0;
@@ -113,6 +117,10 @@ namespace RalteVex.FAS.ApiInterfaces.Companies
 {
     public class CompanyVm
     {
+        public CompanyVm()
+        {
+        }
+
         public CompanyVm(Company x)
         {
             Guid = x?.Guid;
