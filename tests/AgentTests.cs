@@ -46,9 +46,9 @@ public class AgentTests
         return await _operator.PostAsJsonAsync("api/AcceptAgent", new AcceptAgentIm { AwaitingAgentGuid = awaitingAgentGuid, DeviceGuid = _app.DeviceGuid, DisplayName = "Gate 1" });
     }
 
-    private async Task<AcceptResultVm> AcceptNewAgent()
+    private async Task<AcceptResultVm> AcceptNewAgent(string mac = null)
     {
-        var mac = NewMac();
+        mac ??= NewMac();
         await Hello(mac);
         return await (await Accept((await Awaiting(mac)).Guid)).Content.ReadFromJsonAsync<AcceptResultVm>();
     }
@@ -148,9 +148,7 @@ public class AgentTests
     public async Task UnauthorizedAgentIsAwaitingAgain()
     {
         var mac = NewMac();
-        await Hello(mac);
-        var agentGuid = (await Awaiting(mac)).Guid;
-        await Accept(agentGuid);
+        var agentGuid = (await AcceptNewAgent(mac)).AcceptedAgentGuid;
         Assert.True((await _operator.DeleteAsync($"api/AuthorizedAgent?guid={agentGuid}")).IsSuccessStatusCode);
         Assert.Equal(agentGuid, (await Awaiting(mac)).Guid);
         Assert.Equal("Record not exists", await (await _operator.DeleteAsync($"api/AuthorizedAgent?guid={agentGuid}")).Content.ReadAsStringAsync());
