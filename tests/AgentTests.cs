@@ -30,9 +30,9 @@ public class AgentTests
 
     private static string NewMac() => Guid.NewGuid().ToString("N")[..12];
 
-    private async Task<HttpResponseMessage> Hello(string mac, string secret = null)
+    private async Task<HttpResponseMessage> Hello(string mac, string secret = null, string systemInformation = "gate-01|Debian")
     {
-        return await _app.Client().PostAsJsonAsync("api/Hello", new HelloIm { Mac = mac, SystemInformation = "gate-01|Debian", Secret = secret });
+        return await _app.Client().PostAsJsonAsync("api/Hello", new HelloIm { Mac = mac, SystemInformation = systemInformation, Secret = secret });
     }
 
     private async Task<AwaitingAgentVm> Awaiting(string mac)
@@ -79,6 +79,14 @@ public class AgentTests
         var mac = NewMac();
         await Hello(mac);
         Assert.Equal("gate-01", (await Awaiting(mac)).SuggestedDisplayName);
+
+        var named = NewMac();
+        await Hello(named, systemInformation: "MachineName: box-7; OS: Linux");
+        Assert.Equal("box-7", (await Awaiting(named)).SuggestedDisplayName);
+        var blank = NewMac();
+        await Hello(blank, systemInformation: "");
+        var blankAgent = await Awaiting(blank);
+        Assert.Equal(blankAgent.Guid.ToString(), blankAgent.SuggestedDisplayName);
     }
 
     [Fact]
@@ -149,6 +157,7 @@ public class AgentTests
     {
         var mac = NewMac();
         var agentGuid = (await AcceptNewAgent(mac)).AcceptedAgentGuid;
+        Assert.Equal(HttpStatusCode.Forbidden, (await _app.Client("Viewer").DeleteAsync($"api/AuthorizedAgent?guid={agentGuid}")).StatusCode);
         Assert.True((await _operator.DeleteAsync($"api/AuthorizedAgent?guid={agentGuid}")).IsSuccessStatusCode);
         Assert.Equal(agentGuid, (await Awaiting(mac)).Guid);
         Assert.Equal("Record not exists", await (await _operator.DeleteAsync($"api/AuthorizedAgent?guid={agentGuid}")).Content.ReadAsStringAsync());

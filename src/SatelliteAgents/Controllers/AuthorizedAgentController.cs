@@ -20,6 +20,7 @@ public class AuthorizedAgentController : RestfulControllerBase<AuthorizedAgentCo
 
     
     [HttpDelete]
+    [Authorize(Roles = "PlatformOperator")]
     public IActionResult Del(Guid guid)
     {
         try

@@ -32,7 +32,7 @@ public class AwaitingAgentVm
         string sysInfo = awaitingAgent.SystemInformation ?? string.Empty;
 
         // Pierwszy element rozdzielony "|"
-        if (sysInfo.Split("|").Count() != 0)
+        if (sysInfo.Split("|").Count() > 1)
         {
             return sysInfo.Split("|")[0].Trim();
         }
