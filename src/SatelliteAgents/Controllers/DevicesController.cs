@@ -7,7 +7,7 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 
-namespace BravaRio.Controllers;
+namespace RalteVex.FAS.SatelliteAgents.Controllers;
 
 [Authorize]
 public class DevicesController : RestfulControllerBase<DevicesController>
