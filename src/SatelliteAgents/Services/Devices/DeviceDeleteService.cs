@@ -19,8 +19,7 @@ public class DeviceDeleteService : IDeviceDeleteService
 
         public void Delete(Guid guid)
         {
-            var d = _writeOnlyRepository.DeleteData(x => x.Guid == guid);
-            if (d == 0)
+            if (_writeOnlyRepository.DeleteData(x => x.Guid == guid) == 0)
             {
                 throw new System.Exception("Record not exists");
             }

@@ -16,8 +16,7 @@ public class DeviceService : IDeviceService
 
         public DeviceVm Get(System.Guid guid)
         {
-            var x = _roDeviceRepo.GetData(x => x.Guid == guid, x => x.CreatedBy, x => x.CreatedBy.Language ).FirstOrDefault();
-            return new DeviceVm(x);
+            return new DeviceVm(_roDeviceRepo.GetData(x => x.Guid == guid, x => x.CreatedBy, x => x.CreatedBy.Language ).FirstOrDefault());
         }
 
         public System.Collections.Generic.List<DeviceVm> GetAllAvailable()
