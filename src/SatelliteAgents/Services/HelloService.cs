@@ -2,6 +2,7 @@ using RalteVex.FAS.SatelliteAgents.Database;
 using RalteVex.FAS.SatelliteAgents.Interfaces;
 using RalteVex.Interfaces.Repository;
 using RalteVex.RestfulApiControllers.Exceptions;
+using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Linq;
@@ -70,7 +71,7 @@ namespace RalteVex.FAS.SatelliteAgents.Services
 
                 if (authorized.SecretKey != helloIm.Secret)
                 {
-                    throw new FasApiErrorException("Unauthorized", 401);
+                    throw new FasApiErrorException("Unauthorized", StatusCodes.Status401Unauthorized);
                 }
 
                 _authorizedRwRepository.UpdateData(x => x.Mac == helloIm.Mac, x =>

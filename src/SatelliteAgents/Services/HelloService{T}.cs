@@ -4,6 +4,7 @@ using RalteVex.FAS.SatelliteAgents.Database;
 using RalteVex.FAS.SatelliteAgents.Interfaces;
 using RalteVex.Interfaces.Repository;
 using RalteVex.RestfulApiControllers.Exceptions;
+using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Logging;
 
 namespace RalteVex.FAS.SatelliteAgents.Services;
@@ -84,7 +85,7 @@ public class HelloService<T> : IHelloService<T> where T : AuthorizedAgentBase
 
 			if (agent.SecretKey != secret)
 			{
-				throw new FasApiErrorException("Unauthorized, incorrect secret key", 401);
+				throw new FasApiErrorException("Unauthorized, incorrect secret key", StatusCodes.Status401Unauthorized);
 			}
 
 			_authorizedRwRepository.UpdateData(x => x.Mac == helloIm.Mac,
