@@ -47,7 +47,7 @@ namespace RalteVex.FAS.SatelliteAgents.Services
                         return new HelloResultVm()
                         {
                             IsAuthorized = false,
-                            Message = $"Awaiting for authorization",
+                            Message = "Awaiting for authorization",
                             RedirectToServer =  string.Empty
                         };
                     }
@@ -64,7 +64,7 @@ namespace RalteVex.FAS.SatelliteAgents.Services
                     return new HelloResultVm()
                     {
                         IsAuthorized = false,
-                        Message = $"Created authorization request",
+                        Message = "Created authorization request",
                         RedirectToServer = string.Empty
                     };
                 }
@@ -99,7 +99,7 @@ namespace RalteVex.FAS.SatelliteAgents.Services
                     SystemInformation = helloIm?.SystemInformation,
                     LastSessionWebsocketId = helloIm?.LastSessionWebsocketId
                 };
-                _logger.LogError(e, $"Error during authorization, {System.Text.Json.JsonSerializer.Serialize(loggedRequest)}");
+                _logger.LogError(e, $"Error during authorization, {JsonSerializer.Serialize(loggedRequest)}");
                 throw;
             }
         }

@@ -21,7 +21,7 @@ public class DeviceDeleteService : IDeviceDeleteService
         {
             if (_writeOnlyRepository.DeleteData(x => x.Guid == guid) == 0)
             {
-                throw new System.Exception("Record not exists");
+                throw new Exception("Record not exists");
             }
         }
     }
